@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace Sellatix.Pages
+{
+    public partial class PageClassificheCompleta : BasePage
+    {
+    }
+}

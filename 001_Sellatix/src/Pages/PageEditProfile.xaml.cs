@@ -1,0 +1,16 @@
+using Sellatix.Communication;
+using Sellatix.ModelViews;
+using Sellatix.Models;
+using Sellatix.Resources;
+using Sellatix.Utils;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Sellatix.Pages {
+    public partial class PageEditProfile : BasePage {
+        public PageEditProfile() {
+            // Builds the XAML layout, so code using its elements must follow this.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+using XLabs;
+using XLabs.Forms;
+using XLabs.Platform;
+using XLabs.Platform.Mvvm;
+
+using Sellatix.Helpers;
+
+namespace Sellatix.Style
+{
+    public partial class GlobalStyle : ResourceDictionary
+    {
+        public GlobalStyle()
+        {
+            // Loads the paired XAML resources; without it this dictionary stays empty.
+            InitializeComponent();
+        } 
+    }
+}

@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace Sellatix.Views.Controls
+{
+    public partial class ListItemSchedinaEvento : ContentView
+    {
+	}
+}
