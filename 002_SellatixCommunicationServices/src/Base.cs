@@ -56,9 +56,9 @@ namespace Sellatix.Communication.Services
 			set;
 		}		
 		
-		public BasicGameRequest(int PlayerId, string Token) : base(Token)
+		public BasicGameRequest(int player_id, string Token) : base(Token)
 		{
-			this.PlayerId = PlayerId;
+			this.PlayerId = player_id;
 		}
 	}
 

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Sellatix;
-using Sellatix.Droid;
 using Newtonsoft.Json;
 using Xamarin.Forms;
-using AlertDialog = Android.App.AlertDialog;
 
 namespace CheckPayments
 {

@@ -12,6 +12,7 @@ using Sellatix.Communication.Services.Account;
 using Sellatix.Communication.Services.Login;
 using Sellatix.Helpers;
 using Sellatix.Settings;
+using Config = Sellatix.Settings.Config;
 
 namespace Sellatix.Mvvm
 {
@@ -110,7 +111,7 @@ namespace Sellatix.Mvvm
                     // A token that is still fresh is checked against the server and reused without
                     // logging in again.
                     var request = new GetLoginInfoRequest(playerId, token);
-                    var response = await App.Server.Execute(request);
+                    var response = await App.Server.Execute<GetLoginInfoResponse>(request);
 
                     if (response.Error.Code != 0)
                     {
@@ -192,7 +193,7 @@ namespace Sellatix.Mvvm
                 // The Facebook id is read from the "id" field of the Graph reply.
                 var facebookId = JObject.Parse(response.GetResponseText())["id"].ToString();
 
-                var loginResponse = await App.Server.Execute(new FacebookLoginRequest()
+                var loginResponse = await App.Server.Execute<LoginResponse>(new FacebookLoginRequest()
                 {
                     FacebookId = facebookId,
                     FacebookToken = account.Properties["access_token"]
@@ -223,7 +224,7 @@ namespace Sellatix.Mvvm
                     if (loginType == "Simple")
                     {
                         response =
-                            await App.Server.Execute(new PlainLoginRequest
+                            await App.Server.Execute<LoginResponse>(new PlainLoginRequest
                             {
                                 Username = Username,
                                 Password = Password
@@ -253,7 +254,7 @@ namespace Sellatix.Mvvm
                     // as it is.
                     if (check) return;
 
-                    var token = await App.Server.Execute(new GetTokenRequest(response.PlayerId));
+                    var token = await App.Server.Execute<GetTokenResponse>(new GetTokenRequest(response.PlayerId));
 
                     if (response.HasError())
                     {
@@ -275,7 +276,7 @@ namespace Sellatix.Mvvm
                     {
                         var loginInfo =
                             await
-                                App.Server.Execute(new GetLoginInfoRequest(response.PlayerId, token.DataResponse));
+                                App.Server.Execute<GetLoginInfoResponse>(new GetLoginInfoRequest(response.PlayerId, token.DataResponse));
                         if (loginInfo.Error.Code != 0)
                         {
                             IsWorking = false;

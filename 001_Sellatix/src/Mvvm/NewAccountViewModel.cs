@@ -4,7 +4,6 @@ using System.Windows.Input;
 using Acr.UserDialogs;
 using Sellatix.Communication.Services.Register;
 using Xamarin.Forms;
-using XLabs.Forms.Mvvm;
 
 namespace Sellatix.Mvvm
 {

@@ -4,10 +4,7 @@ namespace Sellatix.Mvvm
 	using System.Threading.Tasks;
 	using Sellatix.Communication;
 	using Sellatix.Communication.Services.Standings;
-	using HockeyApp;
 	using XLabs.Forms.Mvvm;
-	using XLabs.Ioc;
-	using XLabs.Serialization;
 
 	/// <summary>
 	/// Lists standings; tapping one opens that standing's detail page.

@@ -5,16 +5,13 @@ namespace Sellatix.Mvvm
 	using Acr.UserDialogs;
 	using Sellatix.Communication;
 	using Sellatix.Communication.Services.Content;
-	using HockeyApp;
 	using XLabs.Forms.Mvvm;
-	using XLabs.Ioc;
-	using XLabs.Serialization;
 
 
 	/// <summary>
 	/// Shows the player's credit offers, holding at most the sharing and inviting entries.
 	/// </summary>
-	class PageCreditsViewModel : ViewModel
+	class PageCreditsViewModel : PageViewModel
 	{
 
 		public ObservableCollection<object> Items

@@ -6,7 +6,6 @@ namespace Sellatix.Mvvm
 	using Sellatix.Communication.Services;
 	using Sellatix.Communication.Services.Groups;
 	using XLabs.Forms.Mvvm;
-	using XLabs.Serialization;
 	using Xamarin.Forms;
 	using Acr.UserDialogs;
 	using Newtonsoft.Json;
@@ -14,7 +13,7 @@ namespace Sellatix.Mvvm
 	/// <summary>
 	/// Shows a league's members, fetched by GroupId when the page appears.
 	/// </summary>
-	class PageLegaViewModel : ViewModel
+	class PageLegaViewModel : PageViewModel
 	{
 		public ObservableCollection<object> Items
 		{

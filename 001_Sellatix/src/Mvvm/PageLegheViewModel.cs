@@ -4,8 +4,6 @@ namespace Sellatix.Mvvm
 	using System.Threading.Tasks;
 	using Sellatix.Communication.Services.Groups;
 	using XLabs.Forms.Mvvm;
-	using XLabs.Ioc;
-	using XLabs.Serialization;
 	using Sellatix.Communication.Services;
 
 	/// <summary>

@@ -10,6 +10,8 @@ namespace Sellatix.Mvvm
 		public ObservableCollection<object> Items { get; protected set; } = new ObservableCollection<object>();
         
 		public virtual string Image => "";
+
+		public virtual string GameName => "";
 		/// <summary>
 		/// False when a subclass keeps the empty default image.
 		/// </summary>

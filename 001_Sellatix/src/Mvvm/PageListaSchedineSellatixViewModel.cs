@@ -3,7 +3,6 @@ using Acr.UserDialogs;
 using Sellatix.Communication.Services.Coupons;
 using Sellatix.Mvvm.Controls;
 using Sellatix.Settings;
-using XLabs.Forms.Mvvm;
 using Xamarin.Forms;
 
 namespace Sellatix.Mvvm
@@ -28,7 +27,7 @@ namespace Sellatix.Mvvm
 					IsWorking = true;
 				}
 
-				var coupon = await App.Server.Execute(new CouponsRequest(App.Server.Session.UserId, App.Server.Session.Token));
+				var coupon = await App.Server.Execute<CouponsResponse>(new CouponsRequest(App.Server.Session.UserId, App.Server.Session.Token));
 				// A null reply keeps the previously cached coupons, which are then shown again.
 				if (coupon != null)
 					App.DataCache.Coupons = coupon;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using XLabs.Forms.Mvvm;
 using Sellatix.Communication.Services.Members;
-using Sellatix.Communication.Models.Users;
 using Acr.UserDialogs;
 using Xamarin.Forms;
 using System.Windows.Input;
@@ -10,7 +9,6 @@ using System.Threading.Tasks;
 using Sellatix.Settings;
 using Sellatix.Mvvm.Interfaces;
 using Sellatix.Communication.Services.Friends;
-using Sellatix.Communication.Entities.Friends;
 
 namespace Sellatix.Mvvm
 {

@@ -5,7 +5,6 @@ namespace Sellatix.Mvvm
 	using System.Linq;
 	using Acr.UserDialogs;
 	using Sellatix.Communication;
-	using Sellatix.Communication.Services.Match;
 	using Sellatix.Communication.Services.Profile;
 	using static Sellatix.Communication.Services.Profile.GetListDataSellaTixResponse;
 	using static Sellatix.Mvvm.PageSchedinaRiepilogoViewModel;
@@ -20,7 +19,7 @@ namespace Sellatix.Mvvm
 			try{
 				var response = await App.Server.Execute<GetListDataSellaTixResponse> (new GetListDataRequest (App.Server.Session.UserId, App.Server.Session.Token, vm.Id, vm.Slug, vm.Type));
 				if (response.IsError) {
-					UserDialogs.Instance.ShowError (response.DataResponse.error.Message, 3000);
+					UserDialogs.Instance.ShowError (response.DataResponse.error.ErrorDescription, 3000);
 					return;
 				}
 				vm.ImageUrl = response.DataResponse.Giocata_Image_Pronostico;

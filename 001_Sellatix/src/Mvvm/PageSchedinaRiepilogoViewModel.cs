@@ -301,6 +301,8 @@ namespace Sellatix.Mvvm
 				set { _bgColor3 = value; }
 			}
 
+			public Xamarin.Forms.Color TextColor { get { return Config.BlueColor; } }
+
 			private Xamarin.Forms.Color _textColor1 = Xamarin.Forms.Color.White;
 
 			public Xamarin.Forms.Color TextColor1 {

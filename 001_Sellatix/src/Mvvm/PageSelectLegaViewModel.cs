@@ -3,9 +3,6 @@ namespace Sellatix.Mvvm
 	using System;
 	using System.Threading.Tasks;
 	using Sellatix.Communication.Services.Groups;
-	using XLabs.Forms.Mvvm;
-	using XLabs.Ioc;
-	using XLabs.Serialization;
 	using Sellatix.Communication.Services;
 	using Xamarin.Forms;
 

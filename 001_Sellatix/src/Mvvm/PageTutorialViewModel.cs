@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using XLabs.Forms.Mvvm;
 using XLabs.Ioc;
 using XLabs.Platform.Device;
-using XLabs.Forms.Controls;
 
 
 namespace Sellatix.Mvvm

@@ -2,10 +2,8 @@ using System;
 using System.Threading.Tasks;
 using Sellatix.Settings;
 using Sellatix.Views.Controls;
-using Xamarin.Auth;
 using Xamarin.Forms;
 using XLabs.Forms.Mvvm;
-using XLabs.Ioc;
 
 namespace Sellatix.Pages
 {

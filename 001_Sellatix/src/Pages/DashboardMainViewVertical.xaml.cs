@@ -1,14 +1,9 @@
 using Sellatix.Mvvm;
 using System;
-using XLabs.Validation;
-using Los = XLabs.Localization;
-using XLabs.Forms.Mvvm;
 using Sellatix.Views.Controls;
 using Xamarin.Forms;
 using Sellatix.Mvvm.Controls;
 using Sellatix.Communication.Services.Standings;
-using Sellatix.Communication.Services.CouponDetails;
-using Sellatix.Views;
 using Sellatix.Communication.Services.Coupons;
 using Sellatix.Communication.Services;
 

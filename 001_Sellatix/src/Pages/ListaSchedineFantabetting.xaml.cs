@@ -1,5 +1,4 @@
 using Sellatix.Mvvm;
-using Xamarin.Auth;
 using Xamarin.Forms;
 
 namespace Sellatix.Pages

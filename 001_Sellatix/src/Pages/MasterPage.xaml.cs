@@ -5,8 +5,6 @@ using System.Linq;
 using Xamarin.Forms;
 
 using Sellatix.Views.Navigation;
-using Sellatix.Views.User;
-using Sellatix.Themes;
 
 namespace Sellatix.Pages
 {

@@ -1,7 +1,5 @@
 using System;
-using Sellatix.Classes;
-using Sellatix.Communication;
-using Sellatix.Communication.Classifiche;
+using Sellatix.Mvvm;
 using Sellatix.Settings;
 using Sellatix.Views.Controls;
 using Xamarin.Forms;
@@ -17,12 +15,9 @@ namespace Sellatix.Pages
             Title = "Classifiche";
             Icon = "tab2.png";
 
-            // Selector and IsSellatix are set after the bindings exist, so the initial
-            // state reaches the controls.
             InitializeComponent();
 
-            Selector = Config.SellatixTabColor;
-            IsSellatix = true;
+            BindingContext = new PageClassificaCompletaViewModel();
         }
 
         private void InitializeComponent()
@@ -190,66 +185,6 @@ namespace Sellatix.Pages
                 return value;
             }
             return Application.Current.Resources[key];
-        }
-
-        private async void ChangeSelection(object p)
-        {
-            LoadingPage(true);
-
-            // The parameter arrives as the string set in CreateSelectionButton. Values other than
-            // "0", "1" and "2" change nothing except the loading state.
-            if (Convert.ToInt32(p) == 0)
-            {
-                Selector = Config.SellatixTabColor;
-                IsSellatix = true;
-
-
-                WebClientRequests.GetJSON(Config.UrlClassificaSellatix, "PageClassificheCompleta");
-            }
-            else if (Convert.ToInt32(p) == 1)
-            {
-                Selector = Config.FantabettingTabColor;
-                IsSellatix = false;
-
-                WebClientRequests.GetJSON(Config.UrlClassificaFantabetting, "PageClassificheCompleta");
-            }
-            else if (Convert.ToInt32(p) == 2)
-            {
-                Selector = Config.GoldenGoalTabColor;
-                IsGoldenGoal = true;
-
-
-                UpdateGoldenGoal("invernale");
-            }
-        }
-
-        private async void ChangePage(object p)
-        {
-            ClassificaTipo9 evento = (p as ClassificaTipo9);
-
-
-            if (evento.LegaMini == "0")
-            {
-                WebClientRequests.GetJSON(WebClientRequests.GetParametriClassificaComposta(Config.SellatixCampionatoId, evento.Link), "PageClassificheCompleta");
-            }
-            else if (evento.LegaMini == "1")
-            {
-                WebClientRequests.GetJSON(WebClientRequests.GetParametriClassificaComposta(Config.FantabettingCampionatoId, evento.Link), "PageClassificheCompleta");
-            }
-            else if (evento.LegaMini == "2")
-            {
-                WebClientRequests.GetJSON(WebClientRequests.GetParametriClassificaGoldenGoal(Config.GoldenGoalCampionatoId, evento.Link), "PageClassificheCompleta");
-            }
-        }
-
-        /// <summary>
-        /// Clearing the selection lets the same row be tapped again and leaves no highlight. It
-        /// raises ItemSelected a second time with a null item, which this handler handles by
-        /// clearing the selection again.
-        /// </summary>
-        private void MainList_ItemSelected(object sender, SelectedItemChangedEventArgs e)
-        {
-            ((ListView)sender).SelectedItem = null;
         }
     }
 }

@@ -63,7 +63,7 @@ namespace Sellatix.Pages
 		     row.Children.Add(name);
 
 		     var sellatix = new CustomAbsoluteLayout();
-		     sellatix.SetBinding(VisualElement.IsVisibleProperty, "IsSellatix");
+		     sellatix.SetBinding(VisualElement.IsVisibleProperty, "IsSellaTix");
 		     // The panel gets the row colour so nothing underneath it shows through.
 		     sellatix.SetBinding(VisualElement.BackgroundColorProperty, "RowColor");
 		     AbsoluteLayout.SetLayoutFlags(sellatix, AbsoluteLayoutFlags.PositionProportional);

@@ -1,5 +1,4 @@
 using Sellatix.Mvvm;
-using Sellatix.Tools;
 
 using Xamarin.Forms;
 
@@ -7,13 +6,6 @@ namespace Sellatix.Pages
 {
     public partial class PageClassificheCompleta : BasePage
     {
-        public PageClassificheCompleta()
-        {
-            InitializeComponent();
-
-            BindingContext = new PageClassificaCompletaViewModel();
-        }
-
         /// <summary>
         /// Forwards each appearing row so the view model can load more rows.
         /// </summary>

@@ -1,8 +1,4 @@
 using Sellatix.Communication;
-using Sellatix.ModelViews;
-using Sellatix.Models;
-using Sellatix.Resources;
-using Sellatix.Utils;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

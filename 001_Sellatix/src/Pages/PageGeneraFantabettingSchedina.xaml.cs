@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Acr.UserDialogs;
-using Sellatix.Gestioni;
 using Sellatix.Mvvm;
 using Sellatix.Mvvm.Controls;
 using Xamarin.Forms;

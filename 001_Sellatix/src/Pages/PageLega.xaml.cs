@@ -1,11 +1,7 @@
 using Sellatix.Communication.Services.Groups;
-using Sellatix.Communication.Services.Me;
 using Sellatix.Mvvm;
 using Sellatix.Mvvm.Controls;
-using Sellatix.Views;
 using Sellatix.Views.Controls;
-using XLabs.Forms.Mvvm;
-using XLabs.Forms.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

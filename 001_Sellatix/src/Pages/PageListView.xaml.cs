@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Sellatix.Mvvm;
 using Sellatix.Mvvm.Controls;
-using XLabs.Forms.Mvvm;
 
 namespace Sellatix.Pages
 {	

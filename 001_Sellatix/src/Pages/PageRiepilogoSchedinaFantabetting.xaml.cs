@@ -2,8 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using Sellatix.Communication;
-using Sellatix.Communication.Responses.Events;
-using Sellatix.Utils;
 using Xamarin.Forms;
 
 namespace Sellatix.Pages

@@ -2,9 +2,6 @@ using System;
 
 using Xamarin.Forms;
 using Sellatix.Mvvm;
-using Sellatix.ApiProvider;
-using Sellatix.ApiProvider.Parsing;
-using Sellatix.Mvvm.Models;
 
 namespace Sellatix.Pages
 {

@@ -6,7 +6,6 @@ namespace Sellatix.Pages
     using System.ComponentModel;
     using System.Windows.Input;
     using Xamarin.Forms;
-    using XLabs.Data;
     using XLabs.Forms.Mvvm;
 
     /// <summary>

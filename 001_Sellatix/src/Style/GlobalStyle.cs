@@ -1,10 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using XLabs;
-using XLabs.Forms;
-using XLabs.Platform;
-using XLabs.Platform.Mvvm;
 
 using Sellatix.Helpers;
 

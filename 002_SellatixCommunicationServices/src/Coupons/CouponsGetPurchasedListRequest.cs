@@ -1,4 +1,3 @@
-using Sellatix.Communication.CommInterface;
 
 namespace Sellatix.Communication.Services.Coupons
 {

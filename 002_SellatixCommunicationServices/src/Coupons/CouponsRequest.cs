@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Sellatix.Communication.CommInterface;
 
 namespace Sellatix.Communication.Services.Coupons
 {

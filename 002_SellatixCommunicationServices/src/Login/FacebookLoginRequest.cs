@@ -1,4 +1,3 @@
-using Sellatix.Communication.Services.ApplePush;
 using Newtonsoft.Json;
 
 namespace Sellatix.Communication.Services.Login

@@ -1,5 +1,4 @@
 using Sellatix.Communication.Services.Groups;
-using ModernHttpClient;
 using Newtonsoft.Json;
 using System.Net.Http;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
-using Sellatix.Views;
 
 namespace Sellatix.Views.Controls
 {

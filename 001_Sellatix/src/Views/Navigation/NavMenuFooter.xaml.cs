@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using Sellatix.Views;
 
 namespace Sellatix.Views.Navigation
 {

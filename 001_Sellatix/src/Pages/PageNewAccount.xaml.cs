@@ -1,0 +1,10 @@
+namespace Sellatix.Pages
+{
+    public partial class PageNewAccount : BasePage
+    {
+        public PageNewAccount()
+        {
+            InitializeComponent();
+        }
+    }
+}
