@@ -190,6 +190,7 @@ class Game
                 }).ToList();
                 return OkA(new { me.Balance, Rows = r.Page(rows) }, rows.Count);
             case "/api/coupons":
+                if (me == null) return ErrA(404, "Giocatore inesistente", Array.Empty<object>());
                 var coupons = s.Coupons.Where(c => !Settled(c) || r.B("WithPlayed") == true && me != null && Played(me.Id).Any(x => x.CouponId == c.Id))
                     .OrderBy(c => c.Days).ToList();
                 return OkA(r.Page(coupons).Select(CouponJson), coupons.Count);

@@ -9,11 +9,21 @@ using Sellatix.Communication.Services;
 
 namespace Sellatix.Pages
 {
-    public partial class DashboardMainViewVertical : BasePage
+    public partial class DashboardMainViewVertical : BasePage, ITabbedPage
     {
         public DashboardMainViewVertical()
         {
             InitializeComponent();
+        }
+
+        // Shown as a dashboard tab, the page loads its sections as it does when it appears.
+        void ITabbedPage.OnPageAppearing()
+        {
+            OnAppearing();
+        }
+
+        void ITabbedPage.OnPageDisappearing()
+        {
         }
 
         protected override void OnAppearing()

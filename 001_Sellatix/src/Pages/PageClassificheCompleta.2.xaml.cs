@@ -133,7 +133,7 @@ namespace Sellatix.Pages
             {
                 BorderWidth = 0,
                 Text = text,
-                FontSize = (double)FindResource("14"),
+                FontSize = (OnPlatform<double>)FindResource("14"),
                 BackgroundColor = Color.Transparent,
                 CommandParameter = parameter
             };
@@ -164,7 +164,7 @@ namespace Sellatix.Pages
                 BackgroundColor = Color.Transparent,
                 BorderRadius = 0,
                 BorderWidth = 0,
-                FontSize = (double)FindResource("14"),
+                FontSize = (OnPlatform<double>)FindResource("14"),
                 Text = text,
                 CommandParameter = parameter
             };

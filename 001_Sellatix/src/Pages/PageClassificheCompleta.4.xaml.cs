@@ -25,7 +25,7 @@ namespace Sellatix.Pages
 			     FontAttributes = FontAttributes.Bold,
 			     TextColor = Color.White,
 			     WidthRequest = 32,
-			     FontSize = (double)Application.Current.Resources["14"],
+			     FontSize = (OnPlatform<double>)Application.Current.Resources["14"],
 			     VerticalOptions = LayoutOptions.Center
 		     };
 		     // Appends the ordinal sign, so 3 shows as "3°".
@@ -91,7 +91,7 @@ namespace Sellatix.Pages
 		     AbsoluteLayout.SetLayoutBounds(fantabetting, new Rectangle(1, 0, 174, 40));
 		     var points = new Label
 		     {
-			     FontSize = (double)Application.Current.Resources["16"],
+			     FontSize = (OnPlatform<double>)Application.Current.Resources["16"],
 			     TextColor = Config.GreenColor,
 			     WidthRequest = 24,
 			     HorizontalTextAlignment = TextAlignment.Center,
@@ -117,7 +117,7 @@ namespace Sellatix.Pages
          {
 		     var label = new Label
 		     {
-			     FontSize = (double)Application.Current.Resources["10"],
+			     FontSize = (OnPlatform<double>)Application.Current.Resources["10"],
 			     TextColor = Color.White,
 			     WidthRequest = 24,
 			     HorizontalTextAlignment = TextAlignment.Center,

@@ -1,11 +1,9 @@
-using Android.Content;
 using Sellatix.Droid.Pages;
 using Sellatix.Pages;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
-using Android.Graphics;
 using Android.Views;
 using Xamarin.Forms.Xaml;
 using BottomNavigationBar;

@@ -1,11 +1,5 @@
-using Android.App;
-using Android.Content;
 using Android.Graphics;
-using Android.OS;
-using Android.Runtime;
 using Android.Views;
-using Android.Widget;
-using Java.Lang;
 using System;
 using System.ComponentModel;
 using System.Linq;

@@ -1,9 +1,5 @@
-using Android.App;
-using Android.Content;
 using Android.Graphics.Drawables;
-using Android.Runtime;
 using Android.Views;
-using Android.Widget;
 using System.IO;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;

@@ -1,7 +1,4 @@
-using Android.Content;
 using Android.Graphics;
-using Android.Util;
-using Android.Widget;
 using Sellatix.Views.Controls;
 using System;
 using Xamarin.Forms;

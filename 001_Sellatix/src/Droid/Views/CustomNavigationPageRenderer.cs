@@ -5,6 +5,7 @@ using System;
 using System.ComponentModel;
 using Sellatix.Mvvm.Controls;
 using Sellatix.Views.Controls;
+using Sellatix.Views.Navigation;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Sellatix.Droid.Views;

@@ -1,19 +1,9 @@
-using Android.Graphics;
 using Android.Webkit;
 using Sellatix.Views.Controls;
-using Android.Net;
-using Android.Views;
-using Sellatix.Converters;
-using Android.Content;
-using Android.Graphics.Drawables;
-using Android;
 using Sellatix.Droid;
 using Sellatix.Mvvm.Controls;
 
-using Android.Util;
-using XLabs.Platform.Services;
 using Sellatix.Helpers;
-using Android.App;
 
 [assembly: Xamarin.Forms.ExportRenderer(typeof(WebView), typeof(Sellatix.Droid.Views.WebViewRenderer))]
 namespace Sellatix.Droid.Views
