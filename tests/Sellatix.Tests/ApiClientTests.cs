@@ -14,11 +14,11 @@ namespace Sellatix.Tests
         {
             AppHost.Start();
             var server = new Server();
-            var login = server.Execute<LoginResponse>(new PlainLoginRequest { Username = "mario", Password = "mario123" }).Result;
-            var token = server.Execute<GetTokenResponse>(new GetTokenRequest(login.PlayerId)).Result;
+            var login = AppHost.Await(server.Execute<LoginResponse>(new PlainLoginRequest { Username = "mario", Password = "mario123" }));
+            var token = AppHost.Await(server.Execute<GetTokenResponse>(new GetTokenRequest(login.PlayerId)));
             var request = new GetLoginInfoRequest(login.PlayerId, token.DataResponse);
 
-            var info = server.Execute<GetLoginInfoResponse>(request).Result;
+            var info = AppHost.Await(server.Execute<GetLoginInfoResponse>(request));
 
             Assert.Equal(1, login.PlayerId);
             Assert.Equal(0, info.Error.Code);

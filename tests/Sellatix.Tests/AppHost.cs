@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using Sellatix.Droid;
 using Sellatix.Mvvm;
 using Sellatix.Pages;
@@ -29,11 +30,20 @@ namespace Sellatix.Tests
 
         public static bool WaitFor(Func<bool> done, int ms = 15000) => Android.OS.Looper.RunUntil(done, ms);
 
+        /// <summary>Pumps the main loop until the call completes and returns its result.</summary>
+        public static T Await<T>(Task<T> task)
+        {
+            Xunit.Assert.True(WaitFor(() => task.IsCompleted));
+            return task.Result;
+        }
+
         public static void Start()
         {
             if (activity != null)
                 return;
             EnsureServer();
+            // The account store keeps its file in the data folder: the tests get their own.
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(AppContext.BaseDirectory, "data"));
             Console.SetOut(TextWriter.Synchronized(output));
             Console.SetIn(answers);
             App.AccountManager.Delete("Sellatix");
@@ -54,6 +64,8 @@ namespace Sellatix.Tests
         {
             Start();
             App.AccountManager.Delete("Sellatix");
+            // A MasterPage left from an earlier login would still answer "RequestChangePage".
+            MessagingCenter.Unsubscribe<Page, Page>(Application.Current.MainPage, "RequestChangePage");
             Application.Current.MainPage = ViewFactory.CreatePage(typeof(LoginViewModel)) as Page;
             var vm = (LoginViewModel)Application.Current.MainPage.BindingContext;
             vm.Username = username;

@@ -75,7 +75,7 @@ namespace Sellatix.Tests
             var vm = (PageGeneraSchedinaFantabettingViewModel)page.BindingContext;
             Assert.True(AppHost.WaitFor(() => vm.Items.Count >= 2));
             Tap(Footer(page), "GIOCA LA SCHEDINA");
-            Assert.Contains("[ERRORE] Non hai selezionato nessun avvenimento.", AppHost.Output);
+            Assert.EndsWith("[ERRORE] Non hai selezionato nessun avvenimento.", AppHost.Output.TrimEnd());
 
             var list = page.FindByName<ListView>("MainList");
             foreach (var row in vm.Items.Take(2))

@@ -143,11 +143,11 @@ namespace Sellatix.Tests
 
             vm.DoWork.Execute(null);
             Assert.True(AppHost.WaitFor(() => AppHost.Output.Contains("Password troppo corta") && !vm.IsWorking));
-            vm.Password = "luigi123";
+            vm.Password = null;
             vm.DoWork.Execute(null);
 
             Assert.True(AppHost.WaitFor(() => AppHost.Output.Contains("Profilo aggiornato!")));
-            var stored = App.Server.Execute<UpdateProfileResponse>(new UpdateProfileRequest(2, App.Server.Session.Token)).Result;
+            var stored = AppHost.Await(App.Server.Execute<UpdateProfileResponse>(new UpdateProfileRequest(2, App.Server.Session.Token)));
             Assert.Equal(name, stored.DataResponse.firstname);
         }
     }

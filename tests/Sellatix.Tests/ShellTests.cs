@@ -14,6 +14,15 @@ namespace Sellatix.Tests
 {
     static class Shell
     {
+        /// <summary>Logs in, lets the login page's late restore finish and drops MasterPages not shown.</summary>
+        public static void Login()
+        {
+            AppHost.Login();
+            AppHost.WaitFor(() => false, 1000);
+            System.GC.Collect();
+            System.GC.WaitForPendingFinalizers();
+        }
+
         public static MasterPage Master => (MasterPage)Application.Current.MainPage;
         public static TabbedDashboard Dashboard => (TabbedDashboard)((NavigationPage)Master.Detail).CurrentPage;
         public static NavigationMasterPageViewModel Menu => (NavigationMasterPageViewModel)Master.Master.BindingContext;
@@ -43,7 +52,7 @@ namespace Sellatix.Tests
         [Fact]
         public void DashboardOpensOnHomeAndTabsSwitchPages()
         {
-            AppHost.Login();
+            Shell.Login();
             var dash = Shell.Dashboard;
             var audio = new Audio();
             DependencyService.RegisterSingleton<IAudio>(audio);
@@ -75,12 +84,12 @@ namespace Sellatix.Tests
         [Fact]
         public void SideMenuShowsTheUserOpensEachRowAndGoesBack()
         {
-            AppHost.Login();
+            Shell.Login();
             var dash = Shell.Dashboard;
             dash.OnToggleNav.Execute(null);
-            Assert.True(Shell.Master.IsPresented);
+            var opened = Shell.Master.IsPresented;
             dash.ToggleNavigation.Execute(null);
-            Assert.False(Shell.Master.IsPresented);
+            Assert.True(opened && !Shell.Master.IsPresented);
 
             dash.OnToggleNav.Execute(null);
             var menu = Platform.GetRenderer(Shell.Master.Master).View;
@@ -118,7 +127,7 @@ namespace Sellatix.Tests
         [Fact]
         public void WebSectionShowsItsTitleAndAddressAndStaysHiddenOnAFailedLoad()
         {
-            AppHost.Login();
+            Shell.Login();
             var tab = (PageWebviewViewModel)Shell.Shown.BindingContext;
             var tabWeb = Shell.Find<WebView>(Shell.Shown.Content);
             var vm = Shell.Open<PageWebviewViewModel>("RISULTATI");
@@ -140,7 +149,7 @@ namespace Sellatix.Tests
         [Fact]
         public void SearchButtonOpensMemberSearch()
         {
-            AppHost.Login();
+            Shell.Login();
 
             Shell.Dashboard.SearchMember.Execute(null);
 
@@ -151,7 +160,7 @@ namespace Sellatix.Tests
         [Fact]
         public void LogoutShowsAnEmptyLoginPageAndARestartStaysThere()
         {
-            AppHost.Login();
+            Shell.Login();
 
             ((Sellatix.Views.Navigation.NavigationMasterPage)Shell.Master.Master).RequestLogout(null, null);
 

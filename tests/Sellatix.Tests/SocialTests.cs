@@ -30,7 +30,7 @@ namespace Sellatix.Tests
         [Fact]
         public void LeaguesListMembersAndOpenAProfile()
         {
-            AppHost.Login();
+            Shell.Login();
             var list = Shell.Open<PageLegheViewModel>("Leghe");
             Assert.True(AppHost.WaitFor(() => list.Items.Count > 0));
             Assert.Equal(new[] { "Amici del bar" }, list.Items.Select(i => ((PageListViewViewModel.DisplayItem)i).Display));
@@ -47,7 +47,7 @@ namespace Sellatix.Tests
         [Fact]
         public void LeaguePickerSetsTheLeagueAndGoesBack()
         {
-            AppHost.Login();
+            Shell.Login();
             var root = new NavigationPage(new ContentPage());
             Application.Current.MainPage.Navigation.PushModalAsync(root);
             var picker = (ContentPage)ViewFactory.CreatePage(typeof(PageSelectLegaViewModel));
@@ -65,7 +65,7 @@ namespace Sellatix.Tests
         [Fact]
         public void MemberSearchListsSearchesFollowsAndOpensProfiles()
         {
-            AppHost.Login();
+            Shell.Login();
             Shell.Dashboard.SearchMember.Execute(null);
             var page = Shell.Shown;
             var vm = (PageRicercaMembroViewModel)page.BindingContext;
@@ -107,7 +107,7 @@ namespace Sellatix.Tests
         [Fact]
         public void NewsListsTitlesShowsOneAndReportsErrors()
         {
-            AppHost.Login();
+            Shell.Login();
             var list = Shell.Open<PageNewsListViewModel>("News");
             Assert.True(AppHost.WaitFor(() => list.Items.Count == 3));
             Assert.Equal("Benvenuto in Sellatix", ((PageListViewViewModel.DisplayItem)list.Items[0]).Display);
@@ -127,7 +127,7 @@ namespace Sellatix.Tests
         [Fact]
         public void CreditsShowTheOffersAndReportErrors()
         {
-            AppHost.Login();
+            Shell.Login();
             var vm = Shell.Open<PageCreditsViewModel>("Crediti");
             Assert.True(AppHost.WaitFor(() => vm.Items.Count == 2));
             Assert.Equal("Crediti", Shell.Title);
@@ -145,7 +145,7 @@ namespace Sellatix.Tests
         [Fact]
         public void TutorialOpensTheCouponsAndTheMainPage()
         {
-            AppHost.Login();
+            Shell.Login();
             var vm = Shell.Open<PageTutorialViewModel>("Benvenuto");
             Assert.IsType<PageTutorial>(Shell.Shown);
 

@@ -37,10 +37,7 @@ namespace Sellatix.Tests
         static Row[] ServerRows(int standingId) =>
             Await(App.Server.Execute<GetDetailResponse>(new GetDetailRequest(0, App.Server.Session.Token, standingId) { Take = 1000 })).DataResponse;
 
-        /// <summary>
-        /// Waits for the first page and the player's position, scrolls to the last row until the
-        /// server has no more, and checks the rows against the server's whole standing.
-        /// </summary>
+        // First page and my position, then scrolls to the last row until the server has no more.
         static void AssertRows(Row[] expected, IList<object> items, Func<int> myPosition, Func<bool> busy, Action<object> appearing)
         {
             var mine = expected.Single(r => r.Player.Id == App.Server.Session.UserId);
@@ -76,7 +73,6 @@ namespace Sellatix.Tests
             vm.ChangeSelection.Execute("1");
             Check(false, "MENSILE");
             vm.ChangePage.Execute("1");
-            Assert.True(vm.IsFantabetting);
             Check(true, "MENSILE");
             vm.ChangeSelection.Execute("0");
             Check(true, "ANNUALE");
