@@ -64,9 +64,9 @@ namespace Sellatix.Tests
         {
             Start();
             App.AccountManager.Delete("Sellatix");
-            // A MasterPage left from an earlier login would still answer "RequestChangePage".
-            MessagingCenter.Unsubscribe<Page, Page>(Application.Current.MainPage, "RequestChangePage");
             Application.Current.MainPage = ViewFactory.CreatePage(typeof(LoginViewModel)) as Page;
+            // Lets the page's appearing work, which runs on another thread, end before logging in.
+            WaitFor(() => false, 500);
             var vm = (LoginViewModel)Application.Current.MainPage.BindingContext;
             vm.Username = username;
             vm.Password = password;

@@ -17,7 +17,9 @@ namespace Sellatix.Tests
         static LoginViewModel ShowLoginPage()
         {
             AppHost.Start();
+            App.AccountManager.Delete("Sellatix");
             Application.Current.MainPage = ViewFactory.CreatePage(typeof(LoginViewModel)) as Page;
+            AppHost.WaitFor(() => false, 500);
             return (LoginViewModel)Application.Current.MainPage.BindingContext;
         }
 

@@ -19,7 +19,7 @@ namespace Sellatix.Pages
             Detail = new NavigationPage(new TabbedDashboard());
             NavigationPage.SetHasNavigationBar(this, false);
 
-            MessagingCenter.Subscribe<Page, Page>(this, "RequestChangePage", RequestChangePage);
+            MessagingCenter.Subscribe<Page, Page>(this, "RequestChangePage", RequestChangePage, this);
             MessagingCenter.Subscribe<Application>(this, "ToggleNav", app =>{
                 IsPresented = !IsPresented;
             });

@@ -89,7 +89,8 @@ namespace Sellatix.Mvvm.Controls
 
                 foreach (var coupon in App.DataCache.Coupons.DataResponse)
                     foreach (var match in coupon.Detail)
-                        vm.Items.Add(new ListItemSchedinaEventoViewModel { Match = match });
+                        // A slip row starts with no bet: the match's own bet type is for the coupon.
+                        vm.Items.Add(new ListItemSchedinaEventoViewModel { Match = match, Scommessa = "" });
             }
             catch (Exception ex)
             {
