@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Net.Sockets;
+using System.Threading;
 using System.Threading.Tasks;
 using Sellatix.Droid;
 using Sellatix.Mvvm;
@@ -23,12 +24,22 @@ namespace Sellatix.Tests
         static readonly StringWriter output = new StringWriter();
         static readonly AnswerReader answers = new AnswerReader();
         static MainActivity activity;
+        static SynchronizationContext mainContext;
 
         public static string Output { get { lock (output) return output.ToString(); } }
 
         public static void Answer(string line) => answers.Lines.Enqueue(line);
 
-        public static bool WaitFor(Func<bool> done, int ms = 15000) => Android.OS.Looper.RunUntil(done, ms);
+        /// <summary>
+        /// Pumps the main loop on the test's thread, which stays the main thread afterwards: work
+        /// the test starts then continues on the main loop, as a tap's would.
+        /// </summary>
+        public static bool WaitFor(Func<bool> done, int ms = 15000)
+        {
+            var result = Android.OS.Looper.RunUntil(() => { mainContext = SynchronizationContext.Current; return done(); }, ms);
+            SynchronizationContext.SetSynchronizationContext(mainContext);
+            return result;
+        }
 
         /// <summary>Pumps the main loop until the call completes and returns its result.</summary>
         public static T Await<T>(Task<T> task)
@@ -39,6 +50,7 @@ namespace Sellatix.Tests
 
         public static void Start()
         {
+            WaitFor(() => true, 0);
             if (activity != null)
                 return;
             EnsureServer();
@@ -86,7 +98,7 @@ namespace Sellatix.Tests
             Process.Start("bash", "-c \"bash '" + Path.Combine(root, "stubs/Server/run") + "' > /tmp/sellatix-server.log 2>&1\"");
             var until = DateTime.Now.AddMinutes(3);
             while (!PortOpen() && DateTime.Now < until)
-                System.Threading.Thread.Sleep(500);
+                Thread.Sleep(500);
         }
 
         static bool PortOpen()

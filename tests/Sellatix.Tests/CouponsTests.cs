@@ -9,17 +9,12 @@ using Sellatix.Pages;
 using Sellatix.Views.Controls;
 using Xamarin.Forms;
 using Xunit;
+using static Sellatix.Tests.AppHost;
 
 namespace Sellatix.Tests
 {
     public class CouponsTests
     {
-        static T Await<T>(Task<T> task)
-        {
-            Assert.True(AppHost.WaitFor(() => task.IsCompleted));
-            return task.Result;
-        }
-
         static TabbedDashboard Dashboard => (TabbedDashboard)((NavigationPage)((MasterPage)Application.Current.MainPage).Detail).CurrentPage;
 
         /// <summary>The content the dashboard shows, with its view model.</summary>

@@ -125,14 +125,14 @@ namespace Sellatix.Tests
         {
             AppHost.Start();
             var name = "riep" + DateTime.Now.Ticks % 9999999;
-            App.Server.Execute<RegisterResponse>(new RegisterRequest { name = name, username = name, email = name + "@mail.example", password = "segreta1", password_confirmation = "segreta1" }).Wait();
+            AppHost.Await(App.Server.Execute<RegisterResponse>(new RegisterRequest { name = name, username = name, email = name + "@mail.example", password = "segreta1", password_confirmation = "segreta1" }));
             Login(name, "segreta1");
             for (int i = 0; i < 16; i++)
             {
                 var buy = new CouponsPurchaseRequest(App.Server.Session.UserId, App.Server.Session.Token) { CouponId = 4, ImportoGiocato = 0.5 };
                 foreach (var m in new[] { 41, 42, 43 })
                     buy.Results.Add(new CouponsPurchaseRequest.ResultsDescriptor { CouponDetailId = m, ResultId = m * 10 + 1 });
-                App.Server.Execute(buy).Wait();
+                AppHost.Await(App.Server.Execute(buy));
             }
             var page = FromMenu("Riepilogo");
             var vm = (PageListRiepilogoViewModel)page.BindingContext;

@@ -13,17 +13,12 @@ using Xamarin.Forms;
 using XLabs.Forms.Mvvm;
 using Xunit;
 using Row = Sellatix.Communication.Services.Standings.GetDetailResponse.DataDefinition;
+using static Sellatix.Tests.AppHost;
 
 namespace Sellatix.Tests
 {
     public class StandingsTests
     {
-        static T Await<T>(Task<T> task)
-        {
-            Assert.True(AppHost.WaitFor(() => task.IsCompleted));
-            return task.Result;
-        }
-
         static TabbedDashboard Dashboard() => (TabbedDashboard)((NavigationPage)((MasterPage)Application.Current.MainPage).Detail).CurrentPage;
 
         static ContentPage Shown() => (ContentPage)typeof(TabbedDashboard).GetField("LastPage", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Dashboard());
