@@ -67,6 +67,11 @@ namespace Sellatix.Tests
 
             var detail = ShownModel<PageSchedinaViewModel>();
             Assert.Same(previews[1].Coupon, detail.Coupon);
+
+            App.Server.SetSession(new Communication.Session { UserId = 999, Token = App.Server.Session.Token });
+            vm.OnViewAppearing();
+            Assert.True(WaitFor(() => vm.HasError));
+            Assert.Equal("Giocatore inesistente", vm.Error.Message);
         }
 
         [Fact]
