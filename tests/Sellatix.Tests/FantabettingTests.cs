@@ -118,6 +118,9 @@ namespace Sellatix.Tests
             Tap(((ContentPage)page).Content, "FANTABETTING");
             Assert.True(vm.IsFantabetting && page.FindByName<View>("BettingStack").IsVisible);
             Assert.True(AppHost.WaitFor(() => !page.FindByName<Label>("lblNotVisible").IsVisible));
+            var bankroll = (StackLayout)page.FindByName<StackLayout>("BettingStack").Children[0];
+            Assert.True(bankroll.IsVisible);
+            Assert.Equal("-8.00", ((Label)bankroll.Children[1]).Text);
         }
 
         [Fact]

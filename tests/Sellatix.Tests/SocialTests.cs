@@ -42,6 +42,15 @@ namespace Sellatix.Tests
 
             Shell.Tap(Shell.Shown, lega.Items[1]);
             Assert.Equal(2, ((PageUserProfileViewModel)Shell.Shown.BindingContext).PlayerId);
+            Shell.Master.SendBackButtonPressed();
+            Assert.Same(lega, Shell.Shown.BindingContext);
+            Assert.False(AppHost.WaitFor(() => lega.Items.Count > 3, 1500));
+
+            var mark = AppHost.Output.Length;
+            UnknownPlayer();
+            Shell.Open<PageLegheViewModel>("Leghe");
+            Assert.True(AppHost.WaitFor(() => Since(mark).Contains("[ERRORE] Giocatore inesistente")));
+            Assert.False(AppHost.WaitFor(() => Since(mark).Contains("acquisizione dei dati"), 500));
         }
 
         [Fact]
@@ -70,6 +79,7 @@ namespace Sellatix.Tests
             var page = Shell.Shown;
             var vm = (PageRicercaMembroViewModel)page.BindingContext;
             Assert.True(AppHost.WaitFor(() => vm.Items.Count >= 4 && !vm.IsBusy));
+            var first = Get(vm.Items[0], "PlayerId");
             vm.OnItemAppearing(vm.Items.Last());
             Assert.True(AppHost.WaitFor(() => !vm.IsBusy));
             Assert.Equal(vm.Items.Count, vm.Items.Select(i => Get(i, "PlayerId")).Distinct().Count());
@@ -78,6 +88,12 @@ namespace Sellatix.Tests
             entry.Text = "to";
             AppHost.WaitFor(() => false, 800);
             Assert.Empty(vm.Items);
+            // A letter typed while the search waits is searched too.
+            entry.Text = "ros";
+            AppHost.WaitFor(() => false, 100);
+            entry.Text = "ross";
+            Assert.True(AppHost.WaitFor(() => vm.Items.Count == 1 && !vm.IsBusy));
+            Assert.Equal("MARIO", Get(vm.Items[0], "Nome"));
             entry.Text = "toa";
             Assert.True(AppHost.WaitFor(() => vm.Items.Count == 1 && !vm.IsBusy));
             var toad = vm.Items[0];
@@ -102,6 +118,11 @@ namespace Sellatix.Tests
 
             Shell.Tap(page, toad);
             Assert.Equal(4, ((PageUserProfileViewModel)Shell.Shown.BindingContext).UserId);
+
+            // A cleared box lists all members again from the first, whatever was scrolled before.
+            entry.Text = "";
+            Assert.True(AppHost.WaitFor(() => vm.Items.Count > 0 && !vm.IsBusy));
+            Assert.Equal((first, 0), (Get(vm.Items[0], "PlayerId"), Get(vm.Items[0], "Index")));
         }
 
         [Fact]

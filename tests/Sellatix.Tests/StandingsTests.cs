@@ -9,6 +9,7 @@ using Sellatix.Communication.Services.Standings;
 using Sellatix.Mvvm;
 using Sellatix.Mvvm.Controls;
 using Sellatix.Pages;
+using Sellatix.Views.Controls;
 using Xamarin.Forms;
 using XLabs.Forms.Mvvm;
 using Xunit;
@@ -129,6 +130,12 @@ namespace Sellatix.Tests
                 Assert.Contains($"{stats.fantabetting.annuale.ElementoClassifica_Position}°", texts);
                 Assert.Contains($"{stats.fantabetting.annuale.ElementoClassifica_Punti} FC", texts);
                 Assert.Contains($"{stats.fantabetting.annuale.ElementoClassifica_FB_Have} FC", texts);
+                // Scudetti under the scudetto, stelle under the picture the standings use for them.
+                var grid = (Grid)page.Descendants().OfType<GridStatistiche>().First().Content;
+                string Under(string picture) => grid.Children.OfType<Label>().Single(l => Grid.GetRow(l) == 2 &&
+                    Grid.GetColumn(l) == Grid.GetColumn(grid.Children.OfType<AdvanceImage>().Single(i => i.ImageUrl == picture))).Text;
+                var points = stats.sellatix.pointlist.annuale;
+                Assert.Equal(($"{points.scudetto.num}", $"{points.stella.num}"), (Under("scudetto.png"), Under("moneta.png")));
             }
             void Open(int id) => App.ChangePage(ViewFactory.CreatePage(typeof(PageUserProfileViewModel), (v, p) =>
                 ((PageUserProfileViewModel)v).PlayerId = ((PageUserProfileViewModel)v).UserId = id) as Page);

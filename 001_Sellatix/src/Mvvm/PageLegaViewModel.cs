@@ -64,8 +64,7 @@ namespace Sellatix.Mvvm
 			} 
 			else
 			{				
-				// Users are appended without clearing Items, so each time the page appears the
-				// same members are added again.
+				this.Items.Clear ();
 				foreach (var user in response.DataResponse.users) {
 					this.Items.Add (user);
 				}

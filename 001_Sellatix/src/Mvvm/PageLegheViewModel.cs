@@ -36,8 +36,7 @@ namespace Sellatix.Mvvm
 					strErr += err.Value + "\n";
 				}
 				Acr.UserDialogs.UserDialogs.Instance.ShowError (strErr.Trim(), 3000);
-				// On error this returns null, unlike the other lists, which return an empty array.
-				return null;
+				return new DisplayItem[0];
 			}
 
 			var displayItems = new DisplayItem[response.DataResponse.groups.Count];

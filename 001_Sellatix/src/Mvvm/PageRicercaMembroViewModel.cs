@@ -26,7 +26,7 @@ namespace Sellatix.Mvvm
         /// A changed search text clears the list and restarts paging from zero before searching
         /// again; the same text does not trigger a search.
         /// </summary>
-        public string SearchText { get { return _searchText; } set { if (this.SetProperty(ref _searchText, value)) { this.Items.Clear(); SearchRequest.Skip = 0; SearchRequest.Search = _searchText; if (this.SearchCommand.CanExecute(null)) { this.SearchCommand.Execute(null); }; } } }
+        public string SearchText { get { return _searchText; } set { if (this.SetProperty(ref _searchText, value)) { this.Items.Clear(); SearchRequest.Skip = 0; Request.Skip = 0; ItemsCount = 0; SearchRequest.Search = _searchText; if (this.SearchCommand.CanExecute(null)) { this.SearchCommand.Execute(null); }; } } }
 
         SearchMemberRequest Request;
 
@@ -60,11 +60,11 @@ namespace Sellatix.Mvvm
                     }
                     else
                     {
-                        // Returning here drops keystrokes that arrive during the delay, since the
-                        // newer text fires its own command once IsBusy clears.
+                        // A text changed during the delay found the command busy: it is searched now.
                         if (_searchText != lastText || _searchText.Length < 3)
                         {
                             this.IsBusy = false;
+                            if (_searchText != lastText) { this.SearchCommand.Execute(null); }
                             return;
                         }
                         response = await App.Server.Execute<SearchMemberResponse>(this.SearchRequest);
