@@ -65,6 +65,14 @@ namespace Sellatix.Tests
             photo.ImageUrl = "https://game.example/img/avatars/2.png";
             Assert.Equal("nouser", Drawn(photo).Drawable.Source);
             Assert.True(AppHost.WaitFor(() => Drawn(photo).Drawable.Source == photo.ImageUrl));
+
+            // A picture in a list row: a coupon's image, loaded through its renderer.
+            Shell.Dashboard.OnTapClick.Execute("5");
+            var rows = ((ITemplatedItemsView<Cell>)Shell.Find<Xamarin.Forms.ListView>(Shell.Shown.Content)).TemplatedItems;
+            Assert.True(AppHost.WaitFor(() => rows.Count > 0));
+            var coupon = All(((ViewCell)rows[0]).View).OfType<AdvanceImage>().First();
+            Assert.StartsWith("https://game.example/img/coupons/", coupon.ImageUrl);
+            Assert.True(AppHost.WaitFor(() => Drawn(coupon).Drawable?.Source == coupon.ImageUrl));
         }
 
         class Probe : ViewModel

@@ -2,6 +2,7 @@
 // for Sellatix's Droid code to run.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using Xamarin.Forms;
@@ -26,6 +27,7 @@ using MeasureSpecMode = Android.Views.MeasureSpecMode;
 [assembly: ExportRenderer(typeof(Entry), typeof(EntryRenderer))]
 [assembly: ExportRenderer(typeof(Label), typeof(LabelRenderer))]
 [assembly: ExportRenderer(typeof(WebView), typeof(WebViewRenderer))]
+[assembly: ExportRenderer(typeof(ListView), typeof(ListViewRenderer))]
 
 namespace Xamarin.Forms.Platform.Android
 {
@@ -62,7 +64,7 @@ namespace Xamarin.Forms.Platform.Android
     /// </summary>
     public abstract class VisualElementRenderer<TElement> : AViewGroup, IVisualElementRenderer where TElement : VisualElement
     {
-        VisualElementPackager packager;
+        internal VisualElementPackager packager;
 
         protected VisualElementRenderer(AContext context) : base(context)
         {
@@ -184,7 +186,7 @@ namespace Xamarin.Forms.Platform.Android
             element.DescendantRemoved += OnDescendantRemoved;
         }
 
-        void Attach(Element e)
+        public void Attach(Element e)
         {
             if (e is VisualElement visual && Platform.HasRenderer(visual))
             {
@@ -223,6 +225,23 @@ namespace Xamarin.Forms.Platform.Android
                 renderer.View.RemoveFromParent();
         }
 
+        /// <summary>Lets go of the renderers of elements under none of the views shown, such as a list's removed rows.</summary>
+        public void DetachAllBut(ISet<Element> shown)
+        {
+            foreach (var child in children.Where(c => !IsUnder(c.Element, shown)).ToList())
+            {
+                children.Remove(child);
+                child.View.RemoveFromParent();
+            }
+        }
+
+        static bool IsUnder(Element e, ISet<Element> roots)
+        {
+            while (e != null && !roots.Contains(e))
+                e = e.Parent;
+            return e != null;
+        }
+
         static Element NearestRendered(Element e)
         {
             while (e != null && !(e is VisualElement visual && Platform.GetRenderer(visual) != null))
@@ -252,6 +271,64 @@ namespace Xamarin.Forms.Platform.Android
     /// <summary>The renderer of an element whose type has none of its own.</summary>
     public class DefaultRenderer : VisualElementRenderer<VisualElement>
     {
+    }
+
+    /// <summary>
+    /// A list: renders the views of its cells, its header and its footer (none of them a logical child), and
+    /// follows rows added or removed later and a new header or footer.
+    /// </summary>
+    public class ListViewRenderer : VisualElementRenderer<ListView>
+    {
+        readonly List<Cell> cells = new List<Cell>();
+
+        static ITemplatedItemsList<Cell> Rows(ListView list) => ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+
+        protected override void OnElementChanged(ElementChangedEventArgs<ListView> e)
+        {
+            base.OnElementChanged(e);
+            if (e.OldElement != null)
+                Rows(e.OldElement).CollectionChanged -= OnRowsChanged;
+            if (e.NewElement != null)
+            {
+                Rows(e.NewElement).CollectionChanged += OnRowsChanged;
+                OnRowsChanged(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+            }
+        }
+
+        protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            base.OnElementPropertyChanged(sender, e);
+            if (e.PropertyName == "HeaderElement" || e.PropertyName == "FooterElement")
+                AttachRows();
+        }
+
+        /// <summary>
+        /// Takes the list's cell of each row; a recycling list's row keeps its cell while its item stays in the
+        /// list. The list may tell a change late: the rows are read as they are now.
+        /// </summary>
+        void OnRowsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            var rows = Rows(Element);
+            var recycles = (Element.CachingStrategy & ListViewCachingStrategy.RecycleElement) != 0;
+            var old = new List<Cell>(cells);
+            cells.Clear();
+            for (int i = 0; i < rows.Count; i++)
+            {
+                var cell = (recycles ? old.FirstOrDefault(c => c.BindingContext == rows.ListProxy[i]) : null) ?? rows[i];
+                old.Remove(cell);
+                cells.Add(cell);
+            }
+            AttachRows();
+        }
+
+        void AttachRows()
+        {
+            var list = (IListViewController)Element;
+            var views = cells.OfType<ViewCell>().Select(c => (Element)c.View).Concat(new[] { list.HeaderElement, list.FooterElement }).Where(v => v != null).ToList();
+            foreach (var view in views)
+                packager?.Attach(view);
+            packager?.DetachAllBut(new HashSet<Element>(views));
+        }
     }
 
     public class PageRenderer : VisualElementRenderer<Page>
