@@ -68,10 +68,18 @@ namespace Sellatix.Tests
             var detail = ShownModel<PageSchedinaViewModel>();
             Assert.Same(previews[1].Coupon, detail.Coupon);
 
-            App.Server.SetSession(new Communication.Session { UserId = 999, Token = App.Server.Session.Token });
-            vm.OnViewAppearing();
-            Assert.True(WaitFor(() => vm.HasError));
+            CouponTabError();
             Assert.Equal("Giocatore inesistente", vm.Error.Message);
+        }
+
+        /// <summary>The coupon tab's refresh gets an error reply, then the session is good again.</summary>
+        internal static void CouponTabError()
+        {
+            var session = App.Server.Session;
+            App.Server.SetSession(new Communication.Session { UserId = 999, Token = session.Token });
+            Dashboard.OnTapClick.Execute("5");
+            Assert.True(WaitFor(() => ShownModel<PageListaSchedineSellatixViewModel>().HasError));
+            App.Server.SetSession(session);
         }
 
         [Fact]
@@ -116,6 +124,7 @@ namespace Sellatix.Tests
         public void DashboardFromTheMenuListsCouponsAndPrizesAndOpensACoupon()
         {
             AppHost.Login();
+            CouponTabError();
             Page page = null;
             var key = new object();
             MessagingCenter.Subscribe<Page, Page>(key, "RequestChangePage", (s, p) => page = p);

@@ -71,9 +71,12 @@ namespace Sellatix.Tests
         public void SlipMultipliesOddsAndPlaysAfterTheSummary()
         {
             Login();
+            CouponsTests.CouponTabError();
             var page = FromMenu("Fantabetting");
             var vm = (PageGeneraSchedinaFantabettingViewModel)page.BindingContext;
+            var matches = AppHost.Await(App.Server.Execute<CouponsResponse>(new CouponsRequest(App.Server.Session.UserId, App.Server.Session.Token))).DataResponse.SelectMany(c => c.Detail);
             Assert.True(AppHost.WaitFor(() => vm.Items.Count >= 2));
+            Assert.Equal(matches.Select(m => m.Id), vm.Items.Select(i => i.Match.Id));
             Tap(Footer(page), "GIOCA LA SCHEDINA");
             Assert.EndsWith("[ERRORE] Non hai selezionato nessun avvenimento.", AppHost.Output.TrimEnd());
 
@@ -97,13 +100,15 @@ namespace Sellatix.Tests
             Assert.Equal(odds, vm.Quota, 6);
             Assert.Equal(odds * 2, vm.Vincita, 6);
 
-            var summary = Shown(() => Tap(Footer(page), "GIOCA LA SCHEDINA"));
+            Tap(Footer(page), "GIOCA LA SCHEDINA");
 
-            Assert.IsType<PageRiepilogoSchedinaFantabetting>(summary);
+            var summary = Assert.IsType<PageRiepilogoSchedinaFantabetting>(Application.Current.MainPage.Navigation.ModalStack.Single());
             Assert.Equal($"Avvenimenti 2 Quota totale {odds:0.00} Importo 2.00 Vincita FC {odds * 2:0.00}",
                 string.Join(" ", Footer(summary).Descendants().OfType<Label>().Select(l => l.Text)));
             Tap(Footer(summary), "CONFERMA");
             Assert.True(AppHost.WaitFor(() => AppHost.Output.Contains("[OK] Schedina giocata con successo!")));
+            Assert.True(AppHost.WaitFor(() => Application.Current.MainPage.Navigation.ModalStack.Count == 0));
+            Assert.Same(page, Shell.Shown);
         }
 
         [Fact]

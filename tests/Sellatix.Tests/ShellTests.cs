@@ -137,6 +137,15 @@ namespace Sellatix.Tests
             Assert.StartsWith("https://game.example/api/profile/risultati?AppType=Android&SiteId=1&PlayerId=1&Skip=0&Take=15&Key=", vm.Source);
             Assert.True(web.IsVisible);
 
+            // Back from another menu section shows this one again, with its own title and address.
+            Shell.Open<PageWebviewViewModel>("NOTIFICHE");
+            Shell.Master.SendBackButtonPressed();
+            AppHost.WaitFor(() => false, 500);
+            Assert.Same(vm, Shell.Shown.BindingContext);
+            Assert.True(AppHost.WaitFor(() => vm.Source?.Length > 0));
+            Assert.Equal("RISULTATI", Shell.Title);
+            Assert.StartsWith("https://game.example/api/profile/risultati?", vm.Source);
+
             WebNavigationResult? result = null;
             tabWeb.Navigated += (s, e) => result = e.Result;
             Shell.Dashboard.OnTapClick.Execute("2-6");

@@ -66,6 +66,11 @@ namespace Sellatix.Tests
             }
 
             Check(false, "ANNUALE");
+            // A second choice while the first still loads shows only the second standing: the
+            // annual page asked for by a scroll, and the first standing's position, are dropped.
+            vm.ChangeSelection.Execute("0");
+            Assert.True(AppHost.WaitFor(() => vm.Items.Count == 15 && !vm.IsBusy));
+            vm.OnItemAppearing(vm.Items.Last());
             vm.ChangeSelection.Execute("1");
             Check(false, "MENSILE");
             vm.ChangePage.Execute("1");
@@ -73,6 +78,12 @@ namespace Sellatix.Tests
             vm.ChangeSelection.Execute("0");
             Check(true, "ANNUALE");
 
+            vm.ChangeSelection.Execute("0");
+            var request = typeof(PageClassificaCompletaViewModel).GetField("Request", BindingFlags.NonPublic | BindingFlags.Instance);
+            Assert.True(AppHost.WaitFor(() => request.GetValue(vm) != null));
+            // One more step of the main loop asks for the position in that standing.
+            var steps = 0;
+            AppHost.WaitFor(() => steps++ > 0);
             vm.ChangePage.Execute("0");
             Check(false, "ANNUALE");
             vm.ChangeSelection.Execute("2");

@@ -103,12 +103,18 @@ namespace Sellatix.Mvvm
             await this.LoadMore();
         }
 
+        /// <summary>
+        /// Loads my position in the current standing. An answer that arrives after another
+        /// standing was chosen is dropped.
+        /// </summary>
         internal async Task LoadStatistics()
         {
             if (Statistics != null) { return; }
+            var request = this.Request;
             try
             {
-                var response = await App.Server.Execute<GetDetailResponse>(new GetDetailRequest(App.Server.Session.UserId, App.Server.Session.Token, this.Request.StandingId));
+                var response = await App.Server.Execute<GetDetailResponse>(new GetDetailRequest(App.Server.Session.UserId, App.Server.Session.Token, request.StandingId));
+                if (request != this.Request) { return; }
                 if (response.Error.Code != 0)
                 {
                     UserDialogs.Instance.ShowError(response.Error.Message, 3000);
@@ -126,16 +132,26 @@ namespace Sellatix.Mvvm
             }
         }
 
+        /// <summary>
+        /// Loads the next page of the current standing. A page that arrives after another
+        /// standing was chosen is dropped, and the current standing's page is loaded instead,
+        /// since its own load found this one busy.
+        /// </summary>
         internal async Task LoadMore()
         {
-            if (this.Request == null) { return; }
+            var request = this.Request;
+            if (request == null) { return; }
             await this.LoadStatistics();
-            if (IsBusy) { return; }
+            if (IsBusy || request != this.Request) { return; }
             IsBusy = true;
             try
             {
-                var response = await App.Server.Execute<GetDetailResponse>(this.Request);
-                if (response == null)
+                var response = await App.Server.Execute<GetDetailResponse>(request);
+                if (request != this.Request)
+                {
+                    // Another standing was chosen meanwhile: this page is not shown.
+                }
+                else if (response == null)
                 {
                     UserDialogs.Instance.ShowError("Si è verificato un errore durante\nl'acquisizione dei dati dal server.", 3000);
                 }
@@ -159,6 +175,7 @@ namespace Sellatix.Mvvm
                 ex.Report();
             }
             IsBusy = false;
+            if (request != this.Request) { await this.LoadMore(); }
         }
 
         public Color SellatixTabColor { get { if (this.IsSellatix == false) { return GrayColor; } return Color.FromHex("#002f5d"); } }

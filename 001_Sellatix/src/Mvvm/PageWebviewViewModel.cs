@@ -5,14 +5,18 @@ using Sellatix.Settings;
 namespace Sellatix.Mvvm
 {
     /// <summary>
-    /// Web view tab: shows the Config.UrlAppo section, headed by its [Title]. A relative
-    /// [Description] is a path on the game host, an absolute one is used as it is.
+    /// Web view tab: shows its Section, or the Config.UrlAppo section when none was given,
+    /// headed by its [Title]. A relative [Description] is a path on the game host, an absolute
+    /// one is used as it is.
     /// </summary>
     internal class PageWebviewViewModel : PageViewModel
     {
         private string _title;
 
         private string _source;
+
+        /// <summary>The section a side menu row opened this page with; it stays across appearances.</summary>
+        public Config.WebUrl? Section { get; set; }
 
         public string Title
         {
@@ -30,12 +34,13 @@ namespace Sellatix.Mvvm
         {
             base.OnViewAppearing();
 
-            Title = Config.UrlAppo.GetEnumTitle();
+            var section = Section ?? Config.UrlAppo;
+            Title = section.GetEnumTitle();
 
             // Cleared first so the web view sees a change even when the section is the same.
             Source = "";
 
-            var url = Config.UrlAppo.GetEnumDescription();
+            var url = section.GetEnumDescription();
             if (url.StartsWith("/"))
             {
                 var r = new BasicUrlRequest(App.Server.Session.UserId, App.Server.Session.Token, url);

@@ -50,7 +50,7 @@ namespace Sellatix.Pages
                 }
 
                 //Prende le schedine
-                var response = (App.DataCache.Coupons == null ? (App.DataCache.Coupons = await App.Server.Execute<CouponsResponse>(new CouponsRequest(App.Server.Session.UserId, App.Server.Session.Token))) : App.DataCache.Coupons);
+                var response = (App.DataCache.Coupons == null || App.DataCache.Coupons.Error.Code != 0 ? (App.DataCache.Coupons = await App.Server.Execute<CouponsResponse>(new CouponsRequest(App.Server.Session.UserId, App.Server.Session.Token))) : App.DataCache.Coupons);
                 // A nonzero error code becomes an exception so the finally block still hides the
                 // spinner.
                 if (response.Error.Code != 0)

@@ -114,8 +114,8 @@ namespace Sellatix.Pages
             }
 
             // The summary page gets the same view model instance, so it sees the stake and picks
-            // made here.
-            App.ChangePage(new PageRiepilogoSchedinaFantabetting()
+            // made here. It is pushed modally: its CONFERMA closes it and shows this page again.
+            await Application.Current.MainPage.Navigation.PushModalAsync(new PageRiepilogoSchedinaFantabetting()
             {
                 BindingContext = this.BindingContext
             });

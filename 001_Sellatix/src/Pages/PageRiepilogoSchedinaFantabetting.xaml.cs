@@ -23,7 +23,7 @@ namespace Sellatix.Pages
             // Matches the 3000 ms success message so the page closes only after it has been shown.
             await Task.Delay(3000);
 
-            // Assumes this page was pushed modally.
+            // The slip pushed this page modally, so closing it shows the slip again.
             await Navigation.PopModalAsync();
         }
     }   

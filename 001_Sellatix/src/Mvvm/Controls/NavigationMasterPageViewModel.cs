@@ -66,8 +66,7 @@ namespace Sellatix.Mvvm.Controls
             {
                 Name = u.GetEnumTitle(),
                 Image = "tab2.png",
-                // As the dashboard's "2-N" tab: UrlAppo is set before the web view page appears.
-                Open = () => { Config.UrlAppo = u; return Create(typeof(PageWebviewViewModel)); }
+                Open = () => Create(typeof(PageWebviewViewModel), (vm, p) => ((PageWebviewViewModel)vm).Section = u)
             })).ToArray();
 
             var openUrl = new Command<Config.WebUrl>(u => Device.OpenUri(new Uri(u.GetEnumDescription())));
@@ -78,13 +77,14 @@ namespace Sellatix.Mvvm.Controls
         private static Page Create(Type viewModel, Action<object, Page> init = null) => ViewFactory.CreatePage(viewModel, init) as Page;
 
         /// <summary>
-        /// One event row per match of the coupons on offer, fetched only when none are cached.
+        /// One event row per match of the coupons on offer, fetched when none are cached or the
+        /// cached reply is an error.
         /// </summary>
         private static async void FillSchedina(PageGeneraSchedinaFantabettingViewModel vm)
         {
             try
             {
-                if (App.DataCache.Coupons == null)
+                if (App.DataCache.Coupons == null || App.DataCache.Coupons.Error.Code != 0)
                     App.DataCache.Coupons = await App.Server.Execute<CouponsResponse>(new CouponsRequest(App.Server.Session.UserId, App.Server.Session.Token));
 
                 foreach (var coupon in App.DataCache.Coupons.DataResponse)
