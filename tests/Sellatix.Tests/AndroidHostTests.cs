@@ -72,7 +72,8 @@ namespace Sellatix.Tests
             Assert.True(AppHost.WaitFor(() => rows.Count > 0));
             var coupon = All(((ViewCell)rows[0]).View).OfType<AdvanceImage>().First();
             Assert.StartsWith("https://game.example/img/coupons/", coupon.ImageUrl);
-            Assert.True(AppHost.WaitFor(() => Drawn(coupon).Drawable?.Source == coupon.ImageUrl));
+            // The row's renderer comes once the list has followed the rows added off the main thread.
+            Assert.True(AppHost.WaitFor(() => Platform.GetRenderer(coupon) != null && Drawn(coupon).Drawable?.Source == coupon.ImageUrl));
         }
 
         class Probe : ViewModel

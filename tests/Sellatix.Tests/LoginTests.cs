@@ -121,7 +121,8 @@ namespace Sellatix.Tests
             form.DoWork.Execute(null);
             Assert.True(AppHost.WaitFor(() => AppHost.Output.Contains("[ERRORE] Il nome è obbligatorio\nUsername già in uso\nIndirizzo email non valido")));
             form.Nome = "Anna";
-            form.Cognome = "Rossi";
+            // Not a surname that the member search test looks for.
+            form.Cognome = "Verdi";
             form.Email = username + "@mail.example";
             form.Cellulare = "3331234567";
             form.Username = username;
