@@ -214,8 +214,8 @@ class Game
                 var bc = Coupon(buy.CouponId); var bo = Outcome(buy);
                 return OkA(new
                 {
-                    Coupon = CouponJson(bc), PlayerId = me.Id, DatePurchased = buy.Date, Amount = (int)Math.Round(buy.Amount), ResultsOk = bo.Ok ?? 0,
-                    Verified = bo.Ok != null, Score = bo.Score ?? 0,
+                    Coupon = CouponJson(bc), PlayerId = me.Id, DatePurchased = buy.Date, Amount = (int)Math.Round(buy.Amount), ResultsOk = bo.Ok,
+                    Verified = bo.Ok != null, Score = bo.Score,
                     Detail = bc.Detail.Select(m => new
                     {
                         Match = MatchJson(bc, m), Result = m.Outcome == null ? null : ResultJson(m, Array.IndexOf(Res, m.Outcome)), Result2 = (object)null,
@@ -522,6 +522,7 @@ class Game
             };
         }
         var (sa, sm) = (Std(false, "annuale"), Std(false, "mensile"));
+        var (fa, fm) = (FbRow(Std(true, "annuale")), FbRow(Std(true, "mensile")));
         return new
         {
             ResponseData = new
@@ -533,7 +534,8 @@ class Game
                     userlevel = me.Level ?? "", pointlist = new { annuale = Points(sa), mensile = Points(sm) },
                     forecast = s.Standings.Where(x => !x.Fantabetting && Mine(x).Pos > 0).Select(Forecast)
                 },
-                fantabetting = new { annuale = FbRow(Std(true, "annuale")), mensile = FbRow(Std(true, "mensile")) }
+                // A player in no fantabetting standing gets an empty array, as in the client's sample reply.
+                fantabetting = fa == null && fm == null ? Array.Empty<object>() : (object)new { annuale = fa, mensile = fm }
             },
             Error = false
         };

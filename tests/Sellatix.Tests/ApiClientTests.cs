@@ -1,8 +1,16 @@
 using System.IO;
+using Newtonsoft.Json;
 using RNCryptor;
 using Sellatix.Communication;
 using Sellatix.Communication.Services.Account;
+using Sellatix.Communication.Services.Content;
+using Sellatix.Communication.Services.Coupons;
+using Sellatix.Communication.Services.Friends;
+using Sellatix.Communication.Services.Groups;
 using Sellatix.Communication.Services.Login;
+using Sellatix.Communication.Services.Members;
+using Sellatix.Communication.Services.Profile;
+using Sellatix.Communication.Services.Register;
 using Xunit;
 
 namespace Sellatix.Tests
@@ -24,6 +32,28 @@ namespace Sellatix.Tests
             Assert.Equal(0, info.Error.Code);
             Assert.Equal("mario", info.DataResponse.Nickname, ignoreCase: true);
             Assert.Equal(token.DataResponse + "|<SECRET_KEY>", new Decryptor().Decrypt(request.Key, "<PASSWORD_KEY>"));
+            // A coupon not yet settled has no results count and no score.
+            var open = AppHost.Await(server.Execute<CouponsGetPurchasedResponse>(new CouponsGetPurchasedRequest(login.PlayerId, token.DataResponse, 2)));
+            Assert.False(open.DataResponse.Verified);
+            Assert.Null(open.DataResponse.ResultsOk);
+            Assert.Null(open.DataResponse.Score);
+        }
+
+        [Fact]
+        public void RepliesWithANullErrorOrNullSlipFlagsParse()
+        {
+            // The client's sample replies carry "Error": null on success.
+            foreach (var type in new[] { typeof(LoginResponse), typeof(RegisterResponse), typeof(GetNewsResponse), typeof(GetCreditsResponse),
+                typeof(FollowResponse), typeof(IsFollowerRespose), typeof(UpdateProfileResponse), typeof(GetPlayerStatisticsResponse),
+                typeof(AddToGroupResponse), typeof(GetDetailResponse), typeof(GetGroupsListResponse), typeof(SearchMemberResponse) })
+                Assert.False((bool)type.GetMethod("HasError").Invoke(JsonConvert.DeserializeObject("{\"Error\":null}", type), null), type.Name);
+
+            var slip = JsonConvert.DeserializeObject<GetListDataSellaTixResponse>("{\"Error\":false,\"DataResponse\":{\"DettaglioSchedinaFantabettingRow\":[{\"Ok\":null,\"NullEv\":null}]," +
+                "\"Rows\":{\"DettaglioSchedinaFantabettingRow\":[{\"Ok\":true,\"NullEv\":null}]}}}").DataResponse;
+            Assert.Null(slip.DettaglioSchedinaFantabettingRow[0].Ok);
+            Assert.Null(slip.DettaglioSchedinaFantabettingRow[0].NullEv);
+            Assert.True(slip.Rows.DettaglioSchedinaFantabettingRow[0].Ok);
+            Assert.Null(slip.Rows.DettaglioSchedinaFantabettingRow[0].NullEv);
         }
 
         [Fact]

@@ -155,6 +155,11 @@ namespace Sellatix.Tests
             Check(App.Server.Session.UserId);
             Open(2);
             Check(2);
+            // A player in no fantabetting standing, whose figures come as an empty array.
+            Open(4);
+            var toad = (PageUserProfileViewModel)Shown().BindingContext;
+            Assert.True(AppHost.WaitFor(() => toad.SellatixAnnuale != null && !toad.IsWorking));
+            Assert.Null(toad.FantabettingAnnuale);
             Open(99);
             Assert.True(AppHost.WaitFor(() => AppHost.Output.Contains("[ERRORE] Giocatore inesistente")));
             Assert.Null(((PageUserProfileViewModel)Shown().BindingContext).SellatixAnnuale);

@@ -15,7 +15,7 @@ namespace Sellatix.Communication.Services.Content
         public bool HasError()
         {
             if (Error == null)
-                return true;
+                return false;
 
             // Compares the text of Error against a leading brace, so an object-shaped error gives
             // true.
@@ -52,7 +52,7 @@ namespace Sellatix.Communication.Services.Content
         public bool HasError()
         {
             if (Error == null)
-                return true;
+                return false;
 
             return Error.ToString().TrimStart().StartsWith("{");
         }

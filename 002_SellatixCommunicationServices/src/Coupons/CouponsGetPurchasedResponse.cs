@@ -185,9 +185,9 @@ namespace Sellatix.Communication.Services.Coupons
             /// Declared as int here, while the purchased-list response declares Amount as double.
             /// </summary>
             public int Amount { get; set; }
-            public int ResultsOk { get; set; }
+            public int? ResultsOk { get; set; }
             public bool Verified { get; set; }
-            public double Score { get; set; }
+            public double? Score { get; set; }
             public List<Detail3> Detail { get; set; }
             public List<Specials> Specials { get; set; }
         }

@@ -15,7 +15,7 @@ namespace Sellatix.Communication.Services.Friends
         public bool HasError()
         {
             if (Error == null)
-                return true;
+                return false;
 
             return Error.ToString().TrimStart().StartsWith("{");
         }
@@ -50,7 +50,7 @@ namespace Sellatix.Communication.Services.Friends
         public bool HasError()
         {
             if (Error == null)
-                return true;
+                return false;
 
             return Error.ToString().TrimStart().StartsWith("{");
         }

@@ -16,7 +16,7 @@ namespace Sellatix.Communication.Services.Groups
         public bool HasError()
         {
             if (Error == null)
-                return true;
+                return false;
 
             return Error.ToString().TrimStart().StartsWith("{");
         }

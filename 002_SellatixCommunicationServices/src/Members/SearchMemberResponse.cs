@@ -14,7 +14,7 @@ namespace Sellatix.Communication.Services.Members
         public bool HasError()
         {
             if (Error == null)
-                return true;
+                return false;
 
             return Error.ToString().TrimStart().StartsWith("{");
         }

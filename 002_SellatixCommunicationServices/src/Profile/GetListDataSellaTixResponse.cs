@@ -228,8 +228,8 @@ namespace Sellatix.Communication.Services.Profile
         }
 
         /// <summary>
-        /// Same shape as DettaglioSchedinaFantabettingRow2. Ok and NullEv are non-nullable here, so
-        /// a JSON null in either throws during deserialization.
+        /// Same shape as DettaglioSchedinaFantabettingRow2. Ok and NullEv stay null for events not
+        /// yet settled.
         /// </summary>
         public class DettaglioSchedinaFantabettingRow
         {
@@ -260,11 +260,8 @@ namespace Sellatix.Communication.Services.Profile
             public string OutcomeId_hash { get; set; }
             public string Outcome_hash { get; set; }
             public int Order { get; set; }
-            public bool Ok { get; set; }
-            /// <summary>
-            /// NullEv is a plain bool, unlike the nullable one in the betting-slip response type.
-            /// </summary>
-            public bool NullEv { get; set; }
+            public bool? Ok { get; set; }
+            public bool? NullEv { get; set; }
         }
 
         public class Rows2
@@ -301,8 +298,8 @@ namespace Sellatix.Communication.Services.Profile
             public string OutcomeId_hash { get; set; }
             public string Outcome_hash { get; set; }
             public int Order { get; set; }
-            public bool Ok { get; set; }
-            public bool NullEv { get; set; }
+            public bool? Ok { get; set; }
+            public bool? NullEv { get; set; }
         }
     }
 }

@@ -1,7 +1,9 @@
 using Sellatix.Communication.Services.Login;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace Sellatix.Communication.Services.Profile
 {
@@ -13,7 +15,7 @@ namespace Sellatix.Communication.Services.Profile
     {
         public bool HasError() {
             if (Error == null)
-                return true;
+                return false;
 
             return Error.ToString().TrimStart().StartsWith("{");
         }
@@ -312,6 +314,16 @@ namespace Sellatix.Communication.Services.Profile
             /// </summary>
             [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
             public Fantabetting fantabetting { get; set; }
+
+            /// <summary>
+            /// The empty array sent for a player with no fantabetting figures leaves fantabetting
+            /// null.
+            /// </summary>
+            [OnError]
+            internal void OnError(StreamingContext context, ErrorContext errorContext)
+            {
+                errorContext.Handled = "fantabetting".Equals(errorContext.Member);
+            }
         }
 
         public ResponseDataDefinition ResponseData { get; set; }

@@ -11,7 +11,7 @@ namespace Sellatix.Communication.Services.Profile
     {
         public bool HasError() {
             if (Error == null)
-                return true;
+                return false;
 
             return Error.ToString().TrimStart().StartsWith("{");
         }

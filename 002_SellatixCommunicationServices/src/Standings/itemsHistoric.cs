@@ -252,7 +252,7 @@ namespace Sellatix.Communication.Services.Standings
 			/// </summary>
 			int GetSpecialCount (string Description)
 			{
-				foreach (var s in Specials) {
+				foreach (var s in Specials ?? new List<SpecialListItem> ()) {
 					if (s.Special != null) {
 						if (s.Special.Description == Description) {
 							return s.Count;
