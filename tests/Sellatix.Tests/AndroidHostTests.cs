@@ -45,6 +45,17 @@ namespace Sellatix.Tests
                 stack.Children.Add(new Label { Text = "x", FontAttributes = attributes });
             var faces = All(page).OfType<Label>().Select(l => Assert.IsType<Sellatix.Droid.Views.CustomLabelRenderer>(Platform.GetRenderer(l)).Control.Typeface.AssetPath);
             Assert.Equal(new[] { "marine-bold.ttf", "marine.ttf", "marine-regular-italic.ttf", "marine-regular-italic.ttf" }, faces);
+
+            // An entry with no icon file, or one the app doesn't have, shows no icon.
+            foreach (var file in new[] { null, "nessuna.png" })
+            {
+                var entry = new CustomEntry { ImageFilename = file };
+                stack.Children.Add(entry);
+                Assert.Null(((EntryRenderer)Platform.GetRenderer(entry)).Control.GetCompoundDrawables()[0]);
+            }
+            // The stack measures again for other constraints: a long text takes more lines.
+            stack.Children.Add(new Label { Text = new string('x', 60) });
+            Assert.NotEqual(stack.Measure(400, double.PositiveInfinity), stack.Measure(100, double.PositiveInfinity));
         }
 
         [Fact]

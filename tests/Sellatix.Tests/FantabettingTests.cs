@@ -81,14 +81,17 @@ namespace Sellatix.Tests
             Assert.EndsWith("[ERRORE] Non hai selezionato nessun avvenimento.", AppHost.Output.TrimEnd());
 
             var list = page.FindByName<ListView>("MainList");
-            foreach (var row in vm.Items.Take(2))
+            // The first row takes the first outcome, the second row the second: all quotas read the same.
+            foreach (var (row, choice) in vm.Items.Take(2).Select((r, i) => (r, i)))
             {
                 AppHost.Answer("Fin. 1X2");
                 list.SelectedItem = row;
                 AppHost.Answer("Esito dell'evento");
-                AppHost.Answer("1");
+                AppHost.Answer($"{choice + 1}");
                 list.SelectedItem = row;
+                Assert.True(AppHost.WaitFor(() => row.SelectedIndex == choice));
             }
+            Assert.Contains("  2) X 2.13", AppHost.Output);
             foreach (var stake in new[] { "7", "1", "tanti" })
             {
                 AppHost.Answer(stake);

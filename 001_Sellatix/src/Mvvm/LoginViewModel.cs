@@ -256,20 +256,12 @@ namespace Sellatix.Mvvm
 
                     var token = await App.Server.Execute<GetTokenResponse>(new GetTokenRequest(response.PlayerId));
 
-                    if (response.HasError())
+                    if (token.Error.Code != 0)
                     {
-                        var postErrors = "";
-
-                        // Every error message is joined into one dialog, one per line.
-                        foreach (var pair in response.ListErrors())
-                        {
-                            postErrors += pair.Value + "\n";
-                        }
-
                         IsWorking = false;
 
                         UserDialogs.Instance.ShowError(
-                            postErrors.Trim(),
+                            token.Error.Message,
                             3000);
                     }
                     else

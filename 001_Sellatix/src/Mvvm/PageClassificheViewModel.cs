@@ -31,9 +31,9 @@ namespace Sellatix.Mvvm
 
 		internal override async Task<DisplayItem[]> ProvideData () {
 			var response = await App.Server.Execute<GetListResponse> (new GetListRequest (App.Server.Session.UserId, App.Server.Session.Token));
-			// After an error message, execution goes on to read DataResponse, which may be null.
 			if (response.Error.Code != 0) {
 				Acr.UserDialogs.UserDialogs.Instance.ShowError (response.Error.Message, 3000);
+				return new DisplayItem[0];
 			}
 
 			var displayItems = new DisplayItem[response.DataResponse.Length];

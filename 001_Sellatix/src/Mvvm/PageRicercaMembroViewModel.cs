@@ -69,9 +69,11 @@ namespace Sellatix.Mvvm
                         }
                         response = await App.Server.Execute<SearchMemberResponse>(this.SearchRequest);
                     }
-                    if (response.HasError())
+                    // A text changed during the request is searched now, in place of this reply.
+                    if (response.HasError() || _searchText != lastText)
                     {
                         this.IsBusy = false;
+                        if (_searchText != lastText) { this.SearchCommand.Execute(null); }
                         return;
                     }
                     for (int i = 0; i < response.DataResponse.users.Count; i++)
@@ -264,7 +266,7 @@ namespace Sellatix.Mvvm
                 }
                 else
                 {
-                    UserDialogs.Instance.ShowSuccess("Si è verificato un errore sconosciuto.", 3000);
+                    UserDialogs.Instance.ShowError("Si è verificato un errore sconosciuto.", 3000);
                 }
             }
         }

@@ -57,7 +57,8 @@ namespace Sellatix.Pages
                 }
                 else
                 {
-                    (Detail as NavigationPage).PushAsync(prevPage[prevPage.Count - 2]);
+                    // The page on screen was pushed over the dashboard: popping it goes back.
+                    (Detail as NavigationPage).PopAsync();
                 }
                 prevPage.RemoveAt(prevPage.Count() - 1);
             }

@@ -182,26 +182,24 @@ namespace Sellatix.Pages
                 case "Esito dell'evento":
 
                     var esiti = new System.Collections.Generic.List<string>();
+                    // Each choice names its outcome, since the slots can hold equal quotas.
+                    var tipo = ListaTipoGiocate.First(t => t.Nome == evento.Scommessa);
 
                     if (evento.IsValore1Enabled)
-                        esiti.Add(evento.Valore1);
+                        esiti.Add(tipo.Esiti[0].Esito + " " + evento.Valore1);
 
                     if (evento.IsValore2Enabled)
-                        esiti.Add(evento.Valore2);
+                        esiti.Add(tipo.Esiti[1].Esito + " " + evento.Valore2);
 
                     if (evento.IsValore3Enabled)
-                        esiti.Add(evento.Valore3);
+                        esiti.Add(tipo.Esiti[2].Esito + " " + evento.Valore3);
 
                     var es = await UserDialogs.Instance.ActionSheetAsync("Scelta", "Annulla", null, esiti.ToArray());
 
-                    // The chosen text is mapped back to a slot index by comparing it against the
-                    // slot values in order, so the first slot holding an equal string wins.
-                    if (es == evento.Valore1)
-                        evento.SelectedIndex = 0;
-                    else if (es == evento.Valore2)
-                        evento.SelectedIndex = 1;
-                    else if (es == evento.Valore3)
-                        evento.SelectedIndex = 2;
+                    // The choices follow the slots in order, so the chosen one's position is its
+                    // slot index.
+                    if (esiti.Contains(es))
+                        evento.SelectedIndex = esiti.IndexOf(es);
 
                     break;
 

@@ -374,6 +374,7 @@ namespace Sellatix.Pages
             // raised after this point.
             IsWorking = false;
 
+            (LastPage.BindingContext as PageViewModel).PropertyChanged -= TabbedDashboard_PropertyChanged;
             (LastPage.BindingContext as PageViewModel).PropertyChanged += TabbedDashboard_PropertyChanged;
         }
 

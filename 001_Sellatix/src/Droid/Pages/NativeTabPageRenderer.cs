@@ -125,6 +125,8 @@ namespace Sellatix.Droid.Pages
 		void ClearElement(NativeTabPage element)
 		{
      
+            // A new element's first tab must pass the change check in ShowPage again.
+            _lastSelectedTabIndex = -1;
             if (_currentPage != null)
             {
                 var renderer = Platform.GetRenderer(_currentPage);

@@ -41,7 +41,7 @@ namespace Sellatix.Droid.Views
 
             if (drawable == null)
             {
-                int drawableResId = (int)typeof(Resource.Drawable).GetField(Path.GetFileNameWithoutExtension(filename)).GetValue(null);
+                int drawableResId = (int)(typeof(Resource.Drawable).GetField(Path.GetFileNameWithoutExtension(filename ?? ""))?.GetValue(null) ?? 0);
                 if (drawableResId != 0)
                 {
                     var bitmap = global::Android.Graphics.BitmapFactory.DecodeResource(global::Xamarin.Forms.Forms.Context.Resources, drawableResId);

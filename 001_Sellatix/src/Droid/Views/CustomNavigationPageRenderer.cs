@@ -101,6 +101,7 @@ namespace Sellatix.Droid.Views
         /// </summary>
         protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            base.OnElementPropertyChanged(sender, e);
             var vm = Element.BindingContext as NavigationMasterPageViewModel;
 
             if (e.PropertyName == "FC")

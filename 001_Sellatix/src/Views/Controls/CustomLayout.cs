@@ -7,10 +7,10 @@ namespace Sellatix.Views.Controls
 	class CustomStackLayout: StackLayout
     {
 		/// <summary>
-		/// Keyed by this layout's own Id, so it holds at most one entry. A stored result is
-		/// returned for any later constraints until InvalidateMeasure clears it.
+		/// Keyed by the constraints, so a stored result is returned only for the same constraints,
+		/// until InvalidateMeasure clears it.
 		/// </summary>
-		private readonly Dictionary<Guid, SizeRequest> measureCache = new Dictionary<Guid, SizeRequest>();
+		private readonly Dictionary<Size, SizeRequest> measureCache = new Dictionary<Size, SizeRequest>();
 
         public CustomStackLayout(){}
 
@@ -19,13 +19,13 @@ namespace Sellatix.Views.Controls
             var constraintSize = new Size(widthConstraint, heightConstraint);
 
             SizeRequest cachedMeasure;
-            if (measureCache.TryGetValue(Id, out cachedMeasure))
+            if (measureCache.TryGetValue(constraintSize, out cachedMeasure))
             {
                 return cachedMeasure;
             }
 
             var measure = base.OnSizeRequest(widthConstraint, heightConstraint);
-            measureCache[Id] = measure;
+            measureCache[constraintSize] = measure;
             return measure;
         }
 
@@ -45,7 +45,7 @@ namespace Sellatix.Views.Controls
     /// </summary>
     public class CustomAbsoluteLayout : AbsoluteLayout
     {
-        private readonly Dictionary<Guid, SizeRequest> measureCache = new Dictionary<Guid, SizeRequest>();
+        private readonly Dictionary<Size, SizeRequest> measureCache = new Dictionary<Size, SizeRequest>();
 
         public CustomAbsoluteLayout(){}
 
@@ -54,13 +54,13 @@ namespace Sellatix.Views.Controls
             var constraintSize = new Size(widthConstraint, heightConstraint);
 
             SizeRequest cachedMeasure;
-            if (measureCache.TryGetValue(Id, out cachedMeasure))
+            if (measureCache.TryGetValue(constraintSize, out cachedMeasure))
             {
                 return cachedMeasure;
             }
 
             var measure = base.OnSizeRequest(widthConstraint, heightConstraint);
-            measureCache[Id] = measure;
+            measureCache[constraintSize] = measure;
             return measure;
         }
 

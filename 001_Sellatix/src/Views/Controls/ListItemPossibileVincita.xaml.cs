@@ -12,9 +12,8 @@ namespace Sellatix.Views.Controls
             set
             {
                 ImageIcon.Source = value;
-                // A null source hides the image, and this setter never makes it visible again.
-                if (value == null)
-                    ImageIcon.IsVisible = false;
+                // A null source hides the image, and a new one shows it again.
+                ImageIcon.IsVisible = value != null;
             }
         }
 
