@@ -1,8 +1,0 @@
-using Xamarin.Forms;
-
-namespace Sellatix.Views.Controls
-{
-    public partial class ListItemSchedinaEvento : ContentView
-    {
-	}
-}
