@@ -4,7 +4,6 @@ using Sellatix.Communication.Services.Coupons;
 using Xamarin.Forms;
 using XLabs.Forms.Mvvm;
 
-// App.cs imports Sellatix.Mvvm only, so this page view model lives there.
 namespace Sellatix.Mvvm
 {
     /// <summary>
