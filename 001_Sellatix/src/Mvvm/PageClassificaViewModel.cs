@@ -146,9 +146,9 @@ namespace Sellatix.Mvvm
             IsBusy = false;
         }
 
-        public Color SellatixTabColor { get { if (this.IsSellatix == false) { return GrayColor; } return Color.FromHex("#002f5d"); } }
+        public Color SellatixTabColor { get { if (this.IsSellatix == false) { return GrayColor; } return Config.BlueColor; } }
 
-        public Color FantabettingTabColor { get { if (this.IsSellatix == true) { return GrayColor; } return Color.FromHex("#002f5d"); } }
+        public Color FantabettingTabColor { get { if (this.IsSellatix == true) { return GrayColor; } return Config.BlueColor; } }
 
         public bool IsFantabetting { get { return _isSellatix == false; } }
         /// <summary>

@@ -13,6 +13,7 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
+        JellyBeanMr2 = 18,
         Q = 29,
     }
 

@@ -1,4 +1,5 @@
 using Android.Graphics;
+using Android.OS;
 using Android.Views;
 using System;
 using System.ComponentModel;
@@ -30,7 +31,7 @@ namespace Sellatix.Droid.Views
             {
                 // Below API 18, Canvas.ClipPath is not supported with hardware acceleration, so a
                 // software layer is needed for the circle clip.
-                if ((int)global::Android.OS.Build.VERSION.SdkInt < 18)
+                if (Build.VERSION.SdkInt < BuildVersionCodes.JellyBeanMr2)
                 {
                     SetLayerType(LayerType.Software, null);
                 }
