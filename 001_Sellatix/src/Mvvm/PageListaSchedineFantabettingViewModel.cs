@@ -92,7 +92,7 @@ namespace Sellatix.Mvvm
                         IsWorking = true;
                         // The parameter "0" selects the first tab; any other value selects the
                         // exchange view.
-                        IsSellatix = p.ToString() == "0" ? true : false;
+                        IsSellatix = p.ToString() == "0";
 
                         if (IsSellatix)
                             Source = urlFb;

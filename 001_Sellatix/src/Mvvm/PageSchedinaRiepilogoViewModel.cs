@@ -264,7 +264,6 @@ namespace Sellatix.Mvvm
 
 			public bool IsComplex{
 				get{
-					int s = _valori.Length;
 					// The array length is always 3, so this is always false and IsNotComplex is
 					// always true.
 					return _valori.Length > 3;

@@ -1,4 +1,3 @@
-using System.Reflection.Emit;
 using System.Collections.ObjectModel;
 
 using Sellatix.Communication.Services.Coupons;

@@ -3,7 +3,6 @@ using Sellatix.Mvvm;
 using Sellatix.Settings;
 using Sellatix.Views.Controls;
 using Xamarin.Forms;
-using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace Sellatix.Pages
@@ -81,23 +80,8 @@ namespace Sellatix.Pages
             MainList.ItemSelected += MainList_ItemSelected;
             MainList.ItemAppearing += OnItemAppearing;
 
-            var headerTemplate = new DataTemplate();
-            var headerLoader = new HeaderTemplateLoader
-            {
-                parentValues = new object[] { headerTemplate, MainList, grid, this },
-                root = this
-            };
-            ((IDataTemplate)headerTemplate).LoadTemplate = headerLoader.LoadDataTemplate;
-            MainList.HeaderTemplate = headerTemplate;
-
-            var itemTemplate = new DataTemplate();
-            var itemLoader = new ItemTemplateLoader
-            {
-                parentValues = new object[] { itemTemplate, MainList, grid, this },
-                root = this
-            };
-            ((IDataTemplate)itemTemplate).LoadTemplate = itemLoader.LoadDataTemplate;
-            MainList.ItemTemplate = itemTemplate;
+            MainList.HeaderTemplate = new DataTemplate(new HeaderTemplateLoader().LoadDataTemplate);
+            MainList.ItemTemplate = new DataTemplate(new ItemTemplateLoader().LoadDataTemplate);
 
             grid.Children.Add(MainList);
 

@@ -16,9 +16,6 @@ namespace Sellatix.Pages
         /// </summary>
         class HeaderTemplateLoader
         {
-            public object[] parentValues;
-            public PageClassificheCompleta root;
-
             public object LoadDataTemplate()
             {
                 var header = new CustomStackLayout { BackgroundColor = Config.BlueDarkColor, HorizontalOptions = LayoutOptions.FillAndExpand };
@@ -65,9 +62,6 @@ namespace Sellatix.Pages
         /// </summary>
         class ItemTemplateLoader
         {
-            public object[] parentValues;
-            public PageClassificheCompleta root;
-
             public object LoadDataTemplate()
             {
                 return CreateClassificaCell();

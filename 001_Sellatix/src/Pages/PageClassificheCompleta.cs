@@ -25,7 +25,7 @@ namespace Sellatix.Pages
             // Clearing the selection re-raises ItemSelected with a null item, which the guard
             // above ignores; without the reset, tapping the same row again would not fire the
             // event.
-            var x = sender as ListView; x.SelectedItem = null;
+            ((ListView)sender).SelectedItem = null;
             (BindingContext as PageClassificaCompletaViewModel).OnItemSelected(e.SelectedItem);
         }
 
@@ -33,7 +33,6 @@ namespace Sellatix.Pages
         {
             if (e.Result == WebNavigationResult.Success)
             {
-                var x = BindingContext as PageClassificaCompletaViewModel;
                 // The panel stays hidden until a page loads successfully; failed loads leave it
                 // invisible.
                 webview.Opacity = 1;

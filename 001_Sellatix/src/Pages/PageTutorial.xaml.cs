@@ -12,8 +12,6 @@ namespace Sellatix.Pages
             InitializeComponent();
             Content.SizeChanged += Content_SizeChanged;
             Stk.SizeChanged += Stk_SizeChanged;
-            var bindingcontext = (PageTutorialViewModel)BindingContext;
-           
         }
 
         private void Stk_SizeChanged(object sender, EventArgs e)

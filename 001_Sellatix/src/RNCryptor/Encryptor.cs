@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Security.Cryptography;
-using System.Runtime.CompilerServices;
 
 namespace RNCryptor
 {
@@ -69,10 +68,10 @@ namespace RNCryptor
 		/// </summary>
 		private byte[] encryptAesCbcPkcs7(byte[] plaintext, byte[] key, byte[] iv)
 		{
-			var rijndaelManaged = Aes.Create();
-			rijndaelManaged.Mode = CipherMode.CBC;
-			rijndaelManaged.Padding = PaddingMode.PKCS7;
-			var transform = rijndaelManaged.CreateEncryptor(key, iv);
+			var aes = Aes.Create();
+			aes.Mode = CipherMode.CBC;
+			aes.Padding = PaddingMode.PKCS7;
+			var transform = aes.CreateEncryptor(key, iv);
 			byte[] encrypted;
 			using (var ms = new System.IO.MemoryStream())
 			{

@@ -104,7 +104,7 @@ namespace Sellatix.Droid.Pages
 			}
 		}
 
-		#region ElementChanged
+		#region Element setup
 		void InitializeElement(NativeTabPage element)
 		{
 			PopulateChildren(element);
@@ -162,8 +162,7 @@ namespace Sellatix.Droid.Pages
             var items = pages.Select(x =>
             {
                 // The icon is resolved by resource name, and tabs follow Children order.
-                var item = new BottomBarTab(ResourceManager.GetDrawable(Context.Resources, x.Icon), x.Title);
-                return item;
+                return new BottomBarTab(ResourceManager.GetDrawable(Context.Resources, x.Icon), x.Title);
             });
 
             bar.SetItems(items.ToArray());

@@ -18,7 +18,6 @@ namespace Sellatix.Views.Controls
 
         void GridViewStatisticheFBDettaglio_BindingContextChanged(object sender, EventArgs e)
         {
-            var behavior = BindingContext;
         }
     }
 }
